@@ -8,7 +8,7 @@ public class DBTests
 	{
 		DB.ExecuteNonQuery("DROP TABLE IF EXISTS " + name);
 		DB.ExecuteNonQuery("CREATE TABLE " + name + " (Id INTEGER PRIMARY KEY, Name TEXT)");
-		DB.ExecuteNonQuery("INSERT INTO " + name + " (Name) VALUES ('a'), (NULL)");
+		DB.ExecuteNonQuery("INSERT INTO " + name + " (Name) VALUES (@name), (NULL)", new SqlParameter[] { new SqlParameter("@name", "a") });
 	}
 
 	private static SqlParameter[] Id(long id)
@@ -20,7 +20,7 @@ public class DBTests
 	public void ExecuteNonQueryGivesRowsAffected()
 	{
 		MakeTable("NonQuery");
-		Assert.Equal(2, DB.ExecuteNonQuery("UPDATE NonQuery SET Name = 'b'"));
+		Assert.Equal(2, DB.ExecuteNonQuery("UPDATE NonQuery SET Name = NULL"));
 		Assert.Equal(1, DB.ExecuteNonQuery("DELETE FROM NonQuery WHERE Id = @id", Id(1)));
 	}
 
