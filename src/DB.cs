@@ -14,7 +14,7 @@ public class DB
 
 	public static int ExecuteNonQuery(string query)
 	{
-		SqlConnection connection = new SqlConnection(strConn);
+		using SqlConnection connection = new SqlConnection(strConn);
 		SqlCommand command = new SqlCommand(query, connection);
 		connection.Open();
 		int index = command.ExecuteNonQuery();
@@ -24,7 +24,7 @@ public class DB
 
 	public static int ExecuteNonQuery(string query, SqlParameter[] p)
 	{
-		SqlConnection connection = new SqlConnection(strConn);
+		using SqlConnection connection = new SqlConnection(strConn);
 		SqlCommand command = new SqlCommand(query, connection);
 
 		FillParameters(command, p);
@@ -42,7 +42,15 @@ public class DB
 		connection.Open();
 		// The connection stays open after this returns and closes only when the caller closes the
 		// reader, so every caller must close or dispose it.
-		return command.ExecuteReader(CommandBehavior.CloseConnection);
+		try
+		{
+			return command.ExecuteReader(CommandBehavior.CloseConnection);
+		}
+		catch
+		{
+			connection.Close();
+			throw;
+		}
 	}
 
 	public static SqlDataReader ExecuteReader(string sql, SqlParameter[] p)
@@ -53,12 +61,20 @@ public class DB
 		FillParameters(command, p);
 
 		connection.Open();
-		return command.ExecuteReader(CommandBehavior.CloseConnection);
+		try
+		{
+			return command.ExecuteReader(CommandBehavior.CloseConnection);
+		}
+		catch
+		{
+			connection.Close();
+			throw;
+		}
 	}
 
 	public static object ExecuteScalar(string sql)
 	{
-		SqlConnection connection = new SqlConnection(strConn);
+		using SqlConnection connection = new SqlConnection(strConn);
 		SqlCommand command = new SqlCommand(sql, connection);
 		connection.Open();
 		// Null when no row comes back; DBNull.Value when the first column holds SQL NULL.
@@ -69,7 +85,7 @@ public class DB
 
 	public static object ExecuteScalar(string sql, SqlParameter[] p)
 	{
-		SqlConnection connection = new SqlConnection(strConn);
+		using SqlConnection connection = new SqlConnection(strConn);
 		SqlCommand command = new SqlCommand(sql, connection);
 
 		FillParameters(command, p);

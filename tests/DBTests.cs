@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.IO;
 using Xunit;
 
 public class DBTests
@@ -16,12 +17,24 @@ public class DBTests
 		return new SqlParameter[] { new SqlParameter("@id", id) };
 	}
 
+	private static void ClosesConnectionOnError(Action call)
+	{
+		Assert.ThrowsAny<Exception>(call);
+		SqlConnection.ClearAllPools();
+		foreach (string fd in Directory.GetFiles("/proc/self/fd"))
+		{
+			Assert.DoesNotContain("example.db", new FileInfo(fd).LinkTarget ?? "");
+		}
+	}
+
 	[Fact]
 	public void ExecuteNonQueryGivesRowsAffected()
 	{
 		MakeTable("NonQuery");
 		Assert.Equal(2, DB.ExecuteNonQuery("UPDATE NonQuery SET Name = NULL"));
 		Assert.Equal(1, DB.ExecuteNonQuery("DELETE FROM NonQuery WHERE Id = @id", Id(1)));
+		ClosesConnectionOnError(() => DB.ExecuteNonQuery("INSERT INTO NonQuery (Id) VALUES (2)"));
+		ClosesConnectionOnError(() => DB.ExecuteNonQuery("INSERT INTO NonQuery (Id) VALUES (@id)", Id(2)));
 	}
 
 	[Fact]
@@ -39,6 +52,8 @@ public class DBTests
 		Assert.Equal("a", one["Name"]);
 		Assert.False(one.Read());
 		one.Close();
+		ClosesConnectionOnError(() => DB.ExecuteReader("SELECT Nothing FROM Reader"));
+		ClosesConnectionOnError(() => DB.ExecuteReader("SELECT Nothing FROM Reader WHERE Id = @id", Id(1)));
 	}
 
 	[Fact]
@@ -49,6 +64,8 @@ public class DBTests
 		Assert.Equal("a", DB.ExecuteScalar("SELECT Name FROM Scalar WHERE Id = @id", Id(1)));
 		Assert.Equal(DBNull.Value, DB.ExecuteScalar("SELECT Name FROM Scalar WHERE Id = @id", Id(2)));
 		Assert.Null(DB.ExecuteScalar("SELECT Name FROM Scalar WHERE Id = @id", Id(3)));
+		ClosesConnectionOnError(() => DB.ExecuteScalar("SELECT Nothing FROM Scalar"));
+		ClosesConnectionOnError(() => DB.ExecuteScalar("SELECT Nothing FROM Scalar WHERE Id = @id", Id(1)));
 	}
 
 	[Fact]
