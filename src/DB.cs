@@ -17,9 +17,9 @@ public class DB
 		using SqlConnection connection = new SqlConnection(strConn);
 		SqlCommand command = new SqlCommand(query, connection);
 		connection.Open();
-		int index = command.ExecuteNonQuery();
+		int rowsAffected = command.ExecuteNonQuery();
 		connection.Close();
-		return index;
+		return rowsAffected;
 	}
 
 	public static int ExecuteNonQuery(string query, SqlParameter[] p)
@@ -30,9 +30,9 @@ public class DB
 		FillParameters(command, p);
 
 		connection.Open();
-		int index = command.ExecuteNonQuery();
+		int rowsAffected = command.ExecuteNonQuery();
 		connection.Close();
-		return index;
+		return rowsAffected;
 	}
 
 	public static SqlDataReader ExecuteReader(string sql)
